@@ -1,0 +1,33 @@
+namespace Analytics
+{
+    /// <summary>
+    /// Each member names a tutorial step and the stage it ties to; values run 0 to 19 in
+    /// declaration order, so append rather than reorder.
+    /// </summary>
+    public enum TutorialSteps
+    {
+        SKIP_TO_STAGE_1_ON_1ST_PLAY,
+        /// <summary>
+        /// The one step spanning stages: upgrades stay off until stage 2 clears.
+        /// </summary>
+        DISABLE_UPGRADE_BUTTON_AND_SHOWING_UPGRADE_MENU_UNTIL_CLEARING_STAGE_2,
+        HOW_TO_PREPARE_ESPRESSO_DONUT_ON_STAGE_1,
+        CLAIM_ACHIEVEMENT_AFTER_CLEARING_STAGE_,
+        HOW_TO_UPGRADE_ESPRESSO_PRICE_AFTER_CLEARING_STAGE_2,
+        HOW_TO_PREPARE_AMERICANO_ON_STAGE_3,
+        HOW_TO_PREPARE_ICED_AMERICANO_ON_STAGE_4,
+        HOW_TO_PREPARE_CAPPUCCINO_ICED_LATTE_ON_STAGE_8,
+        HOW_TO_UPGRADE_PATIENCE_AFTER_CLEARING_STAGE_8,
+        HOW_TO_PREPARE_WHIPPED_CREAM_ON_STAGE_14,
+        HOW_TO_PREPARE_SANDWICH_ON_STAGE_22,
+        HOW_TO_PREPARE_CARAMEL_ON_STAGE_32,
+        HOW_TO_PREPARE_MIRROR_GLAZED_CAKE_AND_INSTANT_COFFEE_ON_STAGE_41,
+        HOW_TO_PREPARE_OPERA_CAKE_ON_STAGE_42,
+        HOW_TO_PREPARE_CHOCOLATE_DEVIL_ON_STAGE_44,
+        HOW_TO_PREPARE_FRUITS_VARIANT_ON_STAGE_48,
+        HOW_TO_PREPARE_ENGLISH_TEA_ON_STAGE_54,
+        HOW_TO_PREPARE_STRAWBERRY_SHORTCAKE_ON_STAGE_60,
+        HOW_TO_PREPARE_CHOCO_VELVET_NUTS_VARIANT_ON_STAGE_64,
+        HOW_TO_PREPARE_BLACK_FOREST_OREO_CAKE_CHOCO_VARIANT_ON_STAGE_70
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// An announcement is plain text, a URL, or a pointer to a chapter.
+/// </summary>
+public enum AnnouncementType
+{
+	TextOnly,
+	URL,
+	PointToChapter
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Chapter reward currency a button grants: gem or cash.
+/// </summary>
+public enum ButtonRewardType
+{
+    ChapterGem,
+    ChapterCash
+}

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using UniRx;
+using UnityEngine;
+
+namespace Fentaza.Analytics
+{
+	public abstract class AnalyticsBase : MonoBehaviour
+	{
+		public bool IsInitialized { get; protected set; }
+
+		protected IAnalyticsService _analyticsService;
+
+		public abstract void Init();
+
+		public virtual void SendCustomEvent(
+			string customEventName,
+			Dictionary<string, object> eventData = null)
+		{
+			Observable.EveryUpdate()
+				.Where(deltaTime => IsInitialized)
+				.Take(1)
+				.Subscribe(deltaTime =>
+					{
+						_analyticsService.SendCustomEvent(customEventName, eventData);
+					});
+		}
+
+		public virtual void SendIAPEvent(
+			string storeName,
+			string productId,
+			decimal price,
+			string currency,
+			string transactionId = null,
+			string signature = null,
+			bool isValidated = true)
+		{
+			Observable.EveryUpdate()
+				.Where(deltaTime => IsInitialized)
+				.Take(1)
+				.Subscribe(deltaTime =>
+					{
+						_analyticsService.SendIAPEvent(
+							storeName,
+							productId,
+							price,
+							currency,
+							transactionId,
+							signature,
+							isValidated);
+					});
+		}
+	}
+}

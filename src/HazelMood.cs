@@ -1,0 +1,8 @@
+/// <summary>
+/// Mood passed to ITutorialPrompt.SetDialog for the tutorial dialog.
+/// </summary>
+public enum HazelMood{
+    Default,
+    Happy,
+    Sad
+}

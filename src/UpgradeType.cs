@@ -1,0 +1,9 @@
+/// <summary>
+/// Four upgrade tracks: food, patience, tips and opening time.
+/// </summary>
+public enum UpgradeType{
+	Food,
+	Patience,
+	Tips,
+	OpenTime
+}
