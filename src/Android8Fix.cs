@@ -11,6 +11,9 @@ public class Android8Fix : MonoBehaviour
     void Start()
     {
 
+        // Kept across the scene load below, so that the retries can run.
+        DontDestroyOnLoad(gameObject);
+
         // StartCoroutine runs the first attempt before returning, so the scene load below is
         // requested only after one attempt.
         StartCoroutine(BeginFix());

@@ -30,7 +30,8 @@ namespace Fentaza.Auth
 
         void Awake()
         {
-
+            _primaryAuth = gameObject.AddComponent<UAuth>();
+            _primaryAuth.Init();
         }
 
         public UniRx.IObservable<AuthResult> LoginStream()
@@ -38,6 +39,20 @@ namespace Fentaza.Auth
             
             return Observable.Create<AuthResult>(o =>
             {
+                if (_primaryAuth.IsLoggedIn)
+                {
+                    o.OnNext(new AuthResult(true));
+                    o.OnCompleted();
+                    return Disposable.Empty;
+                }
+
+                _primaryAuth.OnLogin = (isSuccess, result) =>
+                {
+                    _primaryAuth.OnLogin = null;
+                    o.OnNext(isSuccess ? new AuthResult(true) : new AuthResult(false, new Exception(result)));
+                    o.OnCompleted();
+                };
+                _primaryAuth.Login();
                 return Disposable.Empty;
             });
         }

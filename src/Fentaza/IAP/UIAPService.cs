@@ -267,8 +267,8 @@ namespace Fentaza.IAP
                     string signature = string.Empty;
 
                     var wrapper =
-                        UnityIAPMiniJSON
-                            .jsonDecode(e.purchasedProduct.receipt) as
+                        MiniJson
+                            .JsonDecode(e.purchasedProduct.receipt) as
                             Dictionary<string, object>;
 
                     string inappData = (string)wrapper["Payload"];

@@ -1,0 +1,6 @@
+namespace Fentaza.ChainEngine.Core
+{
+	public interface IChainChapter
+	{
+	}
+}

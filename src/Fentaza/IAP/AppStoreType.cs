@@ -1,0 +1,9 @@
+namespace Fentaza.IAP
+{
+	public enum AppStoreType
+	{
+		GooglePlay,
+		iTunes,
+		Other
+	}
+}
