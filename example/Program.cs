@@ -10,9 +10,6 @@ static class Program
 {
     static void Main()
     {
-        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-example");
-        System.IO.Directory.CreateDirectory(Application.persistentDataPath);
-
         Debug.Log("Example: Android8Fix scene");
         EngineHost.NewScene("Android8Fix");
         new GameObject("Android8Fix").AddComponent<Android8Fix>();
