@@ -48,6 +48,14 @@ public class UiHelperTests : SceneTest
         Assert.Null(VRInputModule.targetObject);
         EngineHost.PlayFrame(0.02f);
         Assert.Equal(1, Count("VRInputModule: PointerSubmit Button"));
+
+        // Leaving an older, overlapping collider keeps the newer one clickable.
+        var panel = new GameObject("Panel").AddComponent<Collider>();
+        cursor.SendMessage("OnTriggerEnter", button);
+        cursor.SendMessage("OnTriggerEnter", panel);
+        cursor.SendMessage("OnTriggerExit", button);
+        EngineHost.PlayFrame(0.02f);
+        Assert.Equal(1, Count("VRInputModule: PointerSubmit Panel"));
     }
 }
 
