@@ -42,18 +42,11 @@ namespace Fentaza.IAP
                 _iapService = new UIAPService();
 
                 _iapService
-                    .onPurchaseComplete +=
-                    new System.Action<IAPResult, IAPReceipt>(
-                        OnPurchaseComplete
-                    );
+                    .onPurchaseComplete += OnPurchaseComplete;
                 _iapService
-                    .onRestoreComplete +=
-                    new System
-                        .Action<IAPResult, List<IAPReceipt>>(
-                        OnRestoreComplete
-                    );
+                    .onRestoreComplete += OnRestoreComplete;
 
-                (                (UIAPService)_iapService)
+                ((UIAPService)_iapService)
                     .onInit +=
                     (
                     result,
