@@ -70,38 +70,38 @@ public class ChinaIAP : IAPBase
 
             // The decimal amount is 100 times the displayed yuan string, so 600 shows as "6" and
             // 32800 shows as "328".
-            prices.Add(new IAPPrice("com.fentaza.sweetchain.gem02.alt", "itemTitle", "itemDescription", true, ItemType.Consumable, (decimal) 0, "0", "元"));
+            prices.Add(new IAPPrice("com.fentaza.sweetchain.gem02.alt", "itemTitle", "itemDescription", true, ItemType.Consumable, 0, "0", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.gem01", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 600, "6", "元"));
+                "itemDescription", true, ItemType.Consumable, 600, "6", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.gem02", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 1200, "12", "元"));
+                "itemDescription", true, ItemType.Consumable, 1200, "12", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.gem03", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 2800, "28", "元"));
+                "itemDescription", true, ItemType.Consumable, 2800, "28", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.gem04", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 6800, "68", "元"));
+                "itemDescription", true, ItemType.Consumable, 6800, "68", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.gem05", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 32800, "328", "元"));
+                "itemDescription", true, ItemType.Consumable, 32800, "328", "元"));
 
             prices.Add(new IAPPrice("com.fentaza.sweetchain.coin01", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 600, "6", "元"));
+                "itemDescription", true, ItemType.Consumable, 600, "6", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.coin02", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 1200, "12", "元"));
+                "itemDescription", true, ItemType.Consumable, 1200, "12", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.coin03", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 2800, "28", "元"));
+                "itemDescription", true, ItemType.Consumable, 2800, "28", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.coin04", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 6800, "68", "元"));
+                "itemDescription", true, ItemType.Consumable, 6800, "68", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.coin05", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 32800, "328", "元"));
+                "itemDescription", true, ItemType.Consumable, 32800, "328", "元"));
             
             prices.Add(new IAPPrice("com.fentaza.sweetchain.superpack", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 9900, "99", "元"));
+                "itemDescription", true, ItemType.Consumable, 9900, "99", "元"));
             
             prices.Add(new IAPPrice("com.fentaza.sweetchain.vip_bronze", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 1200, "12", "元"));
+                "itemDescription", true, ItemType.Consumable, 1200, "12", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.vip_silver", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 2800, "28", "元"));
+                "itemDescription", true, ItemType.Consumable, 2800, "28", "元"));
             prices.Add(new IAPPrice("com.fentaza.sweetchain.vip_gold", "itemTitle",
-                "itemDescription", true, ItemType.Consumable, (decimal) 6800, "68", "元"));
+                "itemDescription", true, ItemType.Consumable, 6800, "68", "元"));
 
             // The callback runs before Catalog and IsInitialized are set, so code inside it cannot
             // yet buy or look up prices here.
