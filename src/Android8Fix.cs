@@ -29,8 +29,7 @@ public class Android8Fix : MonoBehaviour
         {
             try
             {
-                bool b = FixAndroidOCrash();
-                if (b)
+                if (FixAndroidOCrash())
                 {
                     Debug.Log("===== FixAndroidOCrash Success");
                     // Stop retrying once the fix reports success.
