@@ -13,16 +13,16 @@ public class testSave : MonoBehaviour
 
     public string GetDirectoryParent()
     {
-        System.IO.DirectoryInfo testingt = System.IO.Directory.GetParent(Application.persistentDataPath);
-        System.IO.DirectoryInfo AA = System.IO.Directory.GetParent(testingt.Parent.Parent.FullName);
-        string t = AA.FullName; // WITHOUT Slash
+        System.IO.DirectoryInfo dataParent = System.IO.Directory.GetParent(Application.persistentDataPath);
+        System.IO.DirectoryInfo baseDirectory = System.IO.Directory.GetParent(dataParent.Parent.Parent.FullName);
+        string basePath = baseDirectory.FullName; // WITHOUT Slash
 
-        if (!System.IO.Directory.Exists(t + "/" + "GAMENAME" + "/"))
+        if (!System.IO.Directory.Exists(basePath + "/" + "GAMENAME" + "/"))
         {
-            System.IO.Directory.CreateDirectory(t + "/" + "GAMENAME" + "/");
+            System.IO.Directory.CreateDirectory(basePath + "/" + "GAMENAME" + "/");
         }
 
-        return t + "/" + "GAMENAME" + "/" + "GAMENAME" + ".save"; ;
+        return basePath + "/" + "GAMENAME" + "/" + "GAMENAME" + ".save";
     }
 
     string GetAndroidExternalFilesDir()
