@@ -47,9 +47,9 @@ public static class PermissionController // Cant extend static class
         }
 
         Debug.Log("---------------------------------");
-        foreach (string _ in permissions)
+        foreach (string permission in permissions)
         {
-            Debug.Log("Detect Permission " + _);
+            Debug.Log("Detect Permission " + permission);
         }
         Debug.Log("---------------------------------");
 

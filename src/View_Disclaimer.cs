@@ -46,16 +46,16 @@ public class View_Disclaimer : MonoBehaviour
 
         AndroidRuntimePermissions.Permission[] permissions;
         permissions = PermissionController.CheckMultiPermission(this._permissionToAsk);
-        foreach (AndroidRuntimePermissions.Permission _permission in permissions)
+        foreach (AndroidRuntimePermissions.Permission permission in permissions)
         {
             // Only Denied reveals the settings shortcut; ShouldAsk just blocks the all-granted
             // result.
-            if (_permission == AndroidRuntimePermissions.Permission.Denied)
+            if (permission == AndroidRuntimePermissions.Permission.Denied)
             {
                 state = false;
                 ToggleSettingButton(true);
             }
-            if (_permission == AndroidRuntimePermissions.Permission.ShouldAsk)
+            if (permission == AndroidRuntimePermissions.Permission.ShouldAsk)
             {
                 state = false;
             }
