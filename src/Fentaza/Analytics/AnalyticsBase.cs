@@ -17,9 +17,9 @@ namespace Fentaza.Analytics
 			Dictionary<string, object> eventData = null)
 		{
 			Observable.EveryUpdate()
-				.Where(deltaTime => IsInitialized)
+				.Where(frameCount => IsInitialized)
 				.Take(1)
-				.Subscribe(deltaTime =>
+				.Subscribe(frameCount =>
 					{
 						_analyticsService.SendCustomEvent(customEventName, eventData);
 					});
@@ -35,9 +35,9 @@ namespace Fentaza.Analytics
 			bool isValidated = true)
 		{
 			Observable.EveryUpdate()
-				.Where(deltaTime => IsInitialized)
+				.Where(frameCount => IsInitialized)
 				.Take(1)
-				.Subscribe(deltaTime =>
+				.Subscribe(frameCount =>
 					{
 						_analyticsService.SendIAPEvent(
 							storeName,

@@ -155,11 +155,11 @@ namespace Fentaza.IAP
             _iapService
                 .Restore(
                 (
-                x,
-                y) => {
+                result,
+                history) => {
                 if (callback != null)
                 {
-                    callback(x, y != null ? new List<IAPReceipt>(y.Values) : null);
+                    callback(result, history != null ? new List<IAPReceipt>(history.Values) : null);
                 }
             }
             );
